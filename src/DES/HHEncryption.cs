@@ -1,0 +1,62 @@
+using System;
+using System.Text;
+using System.IO;
+using System.Xml.Serialization;
+using System.Data.SqlClient;
+using System.Security.Cryptography;
+
+namespace ZENDARIX.Encrypt.DES
+{
+    public partial class HHEncryption
+    {
+
+        private static string Decrypt_Source(string encryptedString, string key, string iv)
+        {
+            string text = encryptedString;
+            text = text.Substring(0, text.Length - 2);
+            int num = int.Parse(text) * 2;
+            text = encryptedString;
+            byte[] array = Convert.FromBase64String(text);
+            byte[] bytes = new UTF8Encoding().GetBytes(md5(key).Substring(0, 8));
+            using (DESCryptoServiceProvider dESCryptoServiceProvider = new DESCryptoServiceProvider())
+            {
+                dESCryptoServiceProvider.Key = bytes;
+                dESCryptoServiceProvider.IV = new UTF8Encoding().GetBytes(iv);
+                using (MemoryStream memoryStream = new MemoryStream())
+                {
+                    using (CryptoStream cryptoStream = new CryptoStream(memoryStream, dESCryptoServiceProvider.CreateDecryptor(), CryptoStreamMode.Write))
+                    {
+                        cryptoStream.Write(array, 0, array.Length);
+                        cryptoStream.FlushFinalBlock();
+                        return Encoding.UTF8.GetString(memoryStream.ToArray()).Substring(0, num);
+                    }
+                }
+            }
+        }
+
+        public static string CreateLicString(DesEntity entity, string iv, string key)
+        {
+            using (MemoryStream memoryStream = new MemoryStream())
+            {
+                XmlSerializer xmlSerializer = new XmlSerializer(typeof(DesEntity));
+                xmlSerializer.Serialize(memoryStream, entity);
+                string text = Encoding.UTF8.GetString(memoryStream.GetBuffer(), 0, (int)memoryStream.Length);
+                return HHEncryption.Encrypt(text, key, iv);
+            }
+        }
+        public static DesEntity DecryptLicString(string desString, string key, string iv)
+        {
+            object result;
+            try
+            {
+                result = (DesEntity)new XmlSerializer(typeof(DesEntity)).Deserialize(new MemoryStream(Encoding.UTF8.GetBytes(HHEncryption.Decrypt(desString, key, iv))));
+            }
+            catch
+            {
+                result = null;
+            }
+            return (DesEntity)result;
+        }
+
+    }
+}
