@@ -58,5 +58,38 @@ namespace ZENDARIX.Encrypt.DES
             return (DesEntity)result;
         }
 
+        private static string md5(string str)
+        {
+            return Convert.ToHexStringLower(MD5.HashData(new UTF8Encoding().GetBytes(str)));
+        }
+
+        private static string Encrypt(string text, string key, string iv)
+        {
+            using (DESCryptoServiceProvider dESCryptoServiceProvider = new DESCryptoServiceProvider())
+            {
+                byte[] array = new UTF8Encoding().GetBytes(text);
+                dESCryptoServiceProvider.Key = new UTF8Encoding().GetBytes(md5(key).Substring(0, 8));
+                dESCryptoServiceProvider.IV = new UTF8Encoding().GetBytes(iv);
+                using (ICryptoTransform cryptoTransform = dESCryptoServiceProvider.CreateEncryptor())
+                {
+                    return Convert.ToBase64String(cryptoTransform.TransformFinalBlock(array, 0, array.Length));
+                }
+            }
+        }
+
+        private static string Decrypt(string text, string key, string iv)
+        {
+            using (DESCryptoServiceProvider dESCryptoServiceProvider = new DESCryptoServiceProvider())
+            {
+                byte[] array = Convert.FromBase64String(text);
+                dESCryptoServiceProvider.Key = new UTF8Encoding().GetBytes(md5(key).Substring(0, 8));
+                dESCryptoServiceProvider.IV = new UTF8Encoding().GetBytes(iv);
+                using (ICryptoTransform cryptoTransform = dESCryptoServiceProvider.CreateDecryptor())
+                {
+                    return Encoding.UTF8.GetString(cryptoTransform.TransformFinalBlock(array, 0, array.Length));
+                }
+            }
+        }
+
     }
 }

@@ -1,0 +1,25 @@
+using Xunit;
+
+namespace ZENDARIX.Encrypt.Tests
+{
+    public class EncryptAlgorismTests
+    {
+        [Fact]
+        public void EncryptPadsToFourCharactersAndDecryptGivesTheTextBack()
+        {
+            EncryptAlgorism algorism = new EncryptAlgorism();
+
+            Assert.Equal("355bdcdee05ca14105", algorism.Encrypt("Hello"));
+            Assert.Equal("Hello", algorism.Decrypt("355bdcdee05ca14105"));
+        }
+
+        [Fact]
+        public void EmptyStringIsOnlyItsLength()
+        {
+            EncryptAlgorism algorism = new EncryptAlgorism();
+
+            Assert.Equal("00", algorism.Encrypt(""));
+            Assert.Equal("", algorism.Decrypt("00"));
+        }
+    }
+}
