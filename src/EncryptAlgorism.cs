@@ -1,4 +1,5 @@
 using System;
+using System.Text;
 
 namespace ZENDARIX.Encrypt
 {
@@ -13,6 +14,8 @@ namespace ZENDARIX.Encrypt
             string strEncryptKey = Key;
             //加密后的字符串
             string strEncrypt = "";
+            //把字符串换成UTF-8字节，每个字节一个字符，这样每个字符的编码都不超过255
+            str = Encoding.Latin1.GetString(Encoding.UTF8.GetBytes(str));
             //最初的字符长度
             int iLen = str.Length;
             //如果字符的长度不是4的整数倍，则在后面加0补齐
@@ -51,9 +54,9 @@ namespace ZENDARIX.Encrypt
             string strHex;
             //得到解密的密钥
             string strEncryptKey = Key;
-            //得到字符串原始长度
-            strHex = str.Substring(str.Length - 2, 2);
-            str = str.Substring(0, str.Length - 2);
+            //得到字符串原始长度，加密后的字符串是8的整数倍，余下的位数就是长度
+            strHex = str.Substring(str.Length - str.Length % 8);
+            str = str.Substring(0, str.Length - strHex.Length);
             string strEncrypt;
             int iLen = Convert.ToInt32(strHex);
             //解密
@@ -70,6 +73,8 @@ namespace ZENDARIX.Encrypt
                 intCode = HexStrToDec(strHex);
                 str += (char)intCode;
             }
+            //把UTF-8字节换回原来的字符串
+            str = Encoding.UTF8.GetString(Encoding.Latin1.GetBytes(str));
 
             return str;
         }

@@ -14,6 +14,16 @@ namespace ZENDARIX.Encrypt.Tests
         }
 
         [Fact]
+        public void DecryptGivesBackTextsOfAHundredCharactersOrMoreAndCharactersAbove255()
+        {
+            EncryptAlgorism algorism = new EncryptAlgorism();
+            string longText = new string('a', 100);
+
+            Assert.Equal(longText, algorism.Decrypt(algorism.Encrypt(longText)));
+            Assert.Equal("加密", algorism.Decrypt(algorism.Encrypt("加密")));
+        }
+
+        [Fact]
         public void EmptyStringIsOnlyItsLength()
         {
             EncryptAlgorism algorism = new EncryptAlgorism();
