@@ -45,7 +45,7 @@ namespace ZENDARIX.Encrypt.DES
         }
         public static DesEntity DecryptLicString(string desString, string key, string iv)
         {
-            object result;
+            DesEntity result;
             try
             {
                 result = (DesEntity)new XmlSerializer(typeof(DesEntity)).Deserialize(new MemoryStream(Encoding.UTF8.GetBytes(HHEncryption.Decrypt(desString, key, iv))));
@@ -54,7 +54,7 @@ namespace ZENDARIX.Encrypt.DES
             {
                 result = null;
             }
-            return (DesEntity)result;
+            return result;
         }
 
         private static string md5(string str)
