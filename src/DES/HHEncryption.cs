@@ -11,23 +11,20 @@ namespace ZENDARIX.Encrypt.DES
 
         private static string Decrypt_Source(string encryptedString, string key, string iv)
         {
-            string text = encryptedString;
-            text = text.Substring(0, text.Length - 2);
-            int num = int.Parse(text) * 2;
-            text = encryptedString;
-            byte[] array = Convert.FromBase64String(text);
-            byte[] bytes = new UTF8Encoding().GetBytes(md5(key).Substring(0, 8));
-            using (DESCryptoServiceProvider dESCryptoServiceProvider = new DESCryptoServiceProvider())
+            int length = int.Parse(encryptedString.Substring(0, encryptedString.Length - 2)) * 2;
+            byte[] encryptedBytes = Convert.FromBase64String(encryptedString);
+            byte[] keyBytes = new UTF8Encoding().GetBytes(md5(key).Substring(0, 8));
+            using (DESCryptoServiceProvider des = new DESCryptoServiceProvider())
             {
-                dESCryptoServiceProvider.Key = bytes;
-                dESCryptoServiceProvider.IV = new UTF8Encoding().GetBytes(iv);
+                des.Key = keyBytes;
+                des.IV = new UTF8Encoding().GetBytes(iv);
                 using (MemoryStream memoryStream = new MemoryStream())
                 {
-                    using (CryptoStream cryptoStream = new CryptoStream(memoryStream, dESCryptoServiceProvider.CreateDecryptor(), CryptoStreamMode.Write))
+                    using (CryptoStream cryptoStream = new CryptoStream(memoryStream, des.CreateDecryptor(), CryptoStreamMode.Write))
                     {
-                        cryptoStream.Write(array, 0, array.Length);
+                        cryptoStream.Write(encryptedBytes, 0, encryptedBytes.Length);
                         cryptoStream.FlushFinalBlock();
-                        return Encoding.UTF8.GetString(memoryStream.ToArray()).Substring(0, num);
+                        return Encoding.UTF8.GetString(memoryStream.ToArray()).Substring(0, length);
                     }
                 }
             }
@@ -64,28 +61,28 @@ namespace ZENDARIX.Encrypt.DES
 
         private static string Encrypt(string text, string key, string iv)
         {
-            using (DESCryptoServiceProvider dESCryptoServiceProvider = new DESCryptoServiceProvider())
+            using (DESCryptoServiceProvider des = new DESCryptoServiceProvider())
             {
-                byte[] array = new UTF8Encoding().GetBytes(text);
-                dESCryptoServiceProvider.Key = new UTF8Encoding().GetBytes(md5(key).Substring(0, 8));
-                dESCryptoServiceProvider.IV = new UTF8Encoding().GetBytes(iv);
-                using (ICryptoTransform cryptoTransform = dESCryptoServiceProvider.CreateEncryptor())
+                byte[] textBytes = new UTF8Encoding().GetBytes(text);
+                des.Key = new UTF8Encoding().GetBytes(md5(key).Substring(0, 8));
+                des.IV = new UTF8Encoding().GetBytes(iv);
+                using (ICryptoTransform cryptoTransform = des.CreateEncryptor())
                 {
-                    return Convert.ToBase64String(cryptoTransform.TransformFinalBlock(array, 0, array.Length));
+                    return Convert.ToBase64String(cryptoTransform.TransformFinalBlock(textBytes, 0, textBytes.Length));
                 }
             }
         }
 
         private static string Decrypt(string text, string key, string iv)
         {
-            using (DESCryptoServiceProvider dESCryptoServiceProvider = new DESCryptoServiceProvider())
+            using (DESCryptoServiceProvider des = new DESCryptoServiceProvider())
             {
-                byte[] array = Convert.FromBase64String(text);
-                dESCryptoServiceProvider.Key = new UTF8Encoding().GetBytes(md5(key).Substring(0, 8));
-                dESCryptoServiceProvider.IV = new UTF8Encoding().GetBytes(iv);
-                using (ICryptoTransform cryptoTransform = dESCryptoServiceProvider.CreateDecryptor())
+                byte[] encryptedBytes = Convert.FromBase64String(text);
+                des.Key = new UTF8Encoding().GetBytes(md5(key).Substring(0, 8));
+                des.IV = new UTF8Encoding().GetBytes(iv);
+                using (ICryptoTransform cryptoTransform = des.CreateDecryptor())
                 {
-                    return Encoding.UTF8.GetString(cryptoTransform.TransformFinalBlock(array, 0, array.Length));
+                    return Encoding.UTF8.GetString(cryptoTransform.TransformFinalBlock(encryptedBytes, 0, encryptedBytes.Length));
                 }
             }
         }
